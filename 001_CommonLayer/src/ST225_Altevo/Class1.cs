@@ -1,0 +1,10 @@
+using ST2000;
+using System.Windows.Forms;
+
+namespace CommonLayer
+{
+    public class Class1
+    {
+        
+    }
+}
