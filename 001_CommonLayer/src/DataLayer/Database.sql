@@ -162,3 +162,11 @@ CREATE PROCEDURE [dbo].[Device_Insert] (@Name nvarchar(30), @Flag int)
 AS
 INSERT INTO Device (Name, Flag) VALUES (@Name, @Flag)
 GO
+
+-- Locations, guard card rules and project rules (jobs 6, 7, 8)
+
+-- Shifts, shift details, the guard calendar and the calendar report (jobs 9, 10, 16)
+
+-- Patrol records, the import of device records, invalid records and variance (jobs 11 to 14)
+
+-- The main patrol report and the rule and guard reports (jobs 15, 17)
