@@ -24,6 +24,7 @@ CREATE TABLE Access (
 CREATE TABLE Guard (
   GuardID int NOT NULL AUTO_INCREMENT PRIMARY KEY,
   Name nvarchar(50) NULL,
+  Flag BOOLEAN NOT NULL DEFAULT 0,
   Family nvarchar(50) NULL
 );
 
@@ -190,5 +191,89 @@ END //
 -- Patrol records, the import of device records, invalid records and variance (jobs 11 to 14)
 
 -- The main patrol report and the rule and guard reports (jobs 15, 17)
+-- rptmain_Display as the last ALTER in Connection.SqlText: isNormalTime = 0 is the night form
+-- (from btime on fromdate to etime on todate, plus the middle dates clause as the T-SQL writes it),
+-- otherwise dates and times each between their bounds. Only records of active locations with a guard
+-- and a location whose three filter flags are 0 (the rptInformation_UpdateFlag* procedures set them).
+
+CREATE PROCEDURE rptmain_Display(fromdate char(10), todate char(10), midfromdate char(10), midtoDate char(10),
+                                 btime nvarchar(10), etime nvarchar(10), isNormalTime int)
+BEGIN
+  IF isNormalTime = 0 THEN
+    SELECT i.*, g.Name AS gName, g.Family, CONCAT(g.Name, ' ', g.Family) AS Name1, l.ID AS lID, d.ID AS dID, l.Active
+    FROM Information AS i LEFT OUTER JOIN Guard AS g ON i.GuardID = g.GuardID
+      LEFT OUTER JOIN Device AS d ON i.DeviceName = d.Name
+      LEFT OUTER JOIN Location AS l ON i.LocationName = l.Name
+    WHERE ((i.DDate = fromdate AND i.TTime >= btime AND i.TTime <= '23:59')
+           OR (midfromdate = '' AND (i.DDate >= midfromdate AND i.DDate <= midtoDate))
+           OR (i.DDate = todate AND i.TTime >= '00:00' AND i.TTime <= etime))
+      AND l.Active = 1
+      AND i.FlagG = 0 AND i.FlagD = 0 AND i.FlagL = 0 AND i.GuardID IS NOT NULL AND i.LocationName <> '';
+  ELSE
+    SELECT i.*, g.Name AS gName, g.Family, CONCAT(g.Name, ' ', g.Family) AS Name1, l.ID AS lID, d.ID AS dID, l.Active
+    FROM Information AS i LEFT OUTER JOIN Guard AS g ON i.GuardID = g.GuardID
+      LEFT OUTER JOIN Device AS d ON i.DeviceName = d.Name
+      LEFT OUTER JOIN Location AS l ON i.LocationName = l.Name
+    WHERE i.DDate >= fromdate AND i.DDate <= todate AND i.TTime >= btime AND i.TTime <= etime
+      AND l.Active = 1
+      AND i.FlagG = 0 AND i.FlagD = 0 AND i.FlagL = 0 AND i.GuardID IS NOT NULL AND i.LocationName <> '';
+  END IF;
+END //
+
+-- The report's filter flags: all records at once, or the records of one guard, location (by its ID,
+-- through its name as the report joins them) or device.
+
+CREATE PROCEDURE rptInformation_UpdateFlag1(flagg BOOLEAN, flagd BOOLEAN, flagl BOOLEAN)
+  UPDATE Information SET Information.FlagG = flagg, Information.FlagD = flagd, Information.FlagL = flagl //
+
+CREATE PROCEDURE rptInformation_UpdateFlagg(flagg BOOLEAN)
+  UPDATE Information SET Information.FlagG = flagg //
+
+CREATE PROCEDURE rptInformation_UpdateFlagD(flagD BOOLEAN)
+  UPDATE Information SET Information.FlagD = flagD //
+
+CREATE PROCEDURE rptInformation_UpdateFlagL(flagL BOOLEAN)
+  UPDATE Information SET Information.FlagL = flagL //
+
+CREATE PROCEDURE rptInformation_UpdateFlagGuard(flag BOOLEAN, GuardId int)
+  UPDATE Information SET Information.FlagG = flag WHERE Information.GuardID = GuardId //
+
+CREATE PROCEDURE rptInformation_UpdateFlagLocation(flag BOOLEAN, LocId char(8))
+  UPDATE Information SET Information.FlagL = flag
+  WHERE Information.LocationName IN (SELECT Location.Name FROM Location WHERE Location.ID = LocId) //
+
+CREATE PROCEDURE rptInformation_UpdateFlagDevice(flag BOOLEAN, Device nvarchar(50))
+  UPDATE Information SET Information.FlagD = flag WHERE Information.DeviceName = Device //
+
+-- The locations marked (or not) in the checkpoint tree (Location_flag, Location_flag1).
+
+CREATE PROCEDURE Location_displayflag(flag BOOLEAN)
+  SELECT * FROM Location WHERE Location.Flag = flag ORDER BY Location.Node //
+
+-- The rule and guard reports. Guard.Flag marks the guards chosen for them: rptRule_DisplayGuard lists
+-- the guards with their mark, rptRule_UpdateFlag/_UpdateFlagGuard set it for all guards or one,
+-- rptRule_Insert gives the card rules of the marked guards in force during the period, and
+-- rptGuard_Insert the guards whose mark is flag.
+
+CREATE PROCEDURE rptRule_UpdateFlag(flag BOOLEAN)
+  UPDATE Guard SET Guard.Flag = flag //
+
+CREATE PROCEDURE rptRule_UpdateFlagGuard(Flag BOOLEAN, GuardID int)
+  UPDATE Guard SET Guard.Flag = Flag WHERE Guard.GuardID = GuardID //
+
+CREATE PROCEDURE rptRule_DisplayGuard()
+  SELECT Guard.GuardID, Guard.Name, Guard.Family, CONCAT(Guard.Name, ' ', Guard.Family) AS Name1, Guard.Flag
+  FROM Guard ORDER BY Guard.GuardID //
+
+CREATE PROCEDURE rptRule_Insert(fromdate char(10), untildate char(10))
+  SELECT r.ID, r.GuardID, r.CardID, r.SDate, r.EDate, g.Name, g.Family, CONCAT(g.Name, ' ', g.Family) AS Name1
+  FROM rules AS r INNER JOIN Guard AS g ON r.GuardID = g.GuardID
+  WHERE g.Flag = 1 AND r.SDate <= untildate AND r.EDate >= fromdate
+  ORDER BY r.GuardID, r.SDate //
+
+CREATE PROCEDURE rptGuard_Insert(flag BOOLEAN)
+  SELECT Guard.GuardID, Guard.Name, Guard.Family, CONCAT(Guard.Name, ' ', Guard.Family) AS Name1
+  FROM Guard WHERE Guard.Flag = flag ORDER BY Guard.GuardID //
+
 
 DELIMITER ;
