@@ -23,6 +23,7 @@ GO
 CREATE TABLE [dbo].[Guard] (
 	[GuardID] int NOT NULL IDENTITY(1, 1) PRIMARY KEY,
 	[Name] nvarchar(50) NULL,
+	[Flag] bit NOT NULL DEFAULT(0),
 	[Family] nvarchar(50) NULL
 )
 GO
@@ -170,3 +171,83 @@ GO
 -- Patrol records, the import of device records, invalid records and variance (jobs 11 to 14)
 
 -- The main patrol report and the rule and guard reports (jobs 15, 17)
+
+CREATE PROCEDURE [dbo].[rptmain_Display]
+	(@fromdate char(10), @todate char(10), @midfromdate char(10), @midtodate char(10),
+	 @btime nvarchar(10), @etime nvarchar(10), @isNormalTime int)
+AS
+if(@isNormalTime = 0)
+	SELECT i.*, g.Name AS gName, g.Family, g.name+' '+g.family as Name1, l.ID AS lID, d.ID AS dID, l.Active
+	FROM dbo.Information AS i LEFT OUTER JOIN dbo.Guard AS g ON i.GuardID = g.GuardID
+		LEFT OUTER JOIN dbo.Device AS d ON i.DeviceName = d.Name
+		LEFT OUTER JOIN dbo.Location AS l ON i.LocationName = l.Name
+	WHERE ((i.DDate=@fromdate AND i.TTime>=@btime and i.TTime <= '23:59')
+		OR (@midfromdate = '' and (i.DDate>=@midfromdate AND i.DDate<=@midtodate))
+		OR (i.DDate=@todate AND i.TTime>='00:00' and i.TTime <= @etime))
+		and (l.Active=1)
+		and i.flagg= 0 and i.flagd= 0 and i.flagl= 0 and i.GuardID is not null and i.LocationName <> ''
+else
+	SELECT i.*, g.Name AS gName, g.Family, g.name+' '+g.family as Name1, l.ID AS lID, d.ID AS dID, l.Active
+	FROM dbo.Information AS i LEFT OUTER JOIN dbo.Guard AS g ON i.GuardID = g.GuardID
+		LEFT OUTER JOIN dbo.Device AS d ON i.DeviceName = d.Name
+		LEFT OUTER JOIN dbo.Location AS l ON i.LocationName = l.Name
+	WHERE i.DDate>=@fromdate and i.DDate<=@todate and i.TTime>=@btime and i.TTime<=@etime
+		and (l.Active=1)
+		and i.flagg= 0 and i.flagd= 0 and i.flagl= 0 and i.GuardID is not null and i.LocationName <> ''
+GO
+CREATE PROCEDURE [dbo].[rptInformation_UpdateFlag1] (@flagg bit, @flagd bit, @flagl bit)
+AS
+UPDATE Information SET FlagG = @flagg, FlagD = @flagd, FlagL = @flagl
+GO
+CREATE PROCEDURE [dbo].[rptInformation_UpdateFlagg] (@flagg bit)
+AS
+UPDATE Information SET FlagG = @flagg
+GO
+CREATE PROCEDURE [dbo].[rptInformation_UpdateFlagD] (@flagD bit)
+AS
+UPDATE Information SET FlagD = @flagD
+GO
+CREATE PROCEDURE [dbo].[rptInformation_UpdateFlagL] (@flagL bit)
+AS
+UPDATE Information SET FlagL = @flagL
+GO
+CREATE PROCEDURE [dbo].[rptInformation_UpdateFlagGuard] (@flag bit, @GuardId int)
+AS
+UPDATE Information SET FlagG = @flag WHERE GuardID = @GuardId
+GO
+CREATE PROCEDURE [dbo].[rptInformation_UpdateFlagLocation] (@flag bit, @LocId char(8))
+AS
+UPDATE Information SET FlagL = @flag
+WHERE LocationName IN (SELECT Name FROM Location WHERE ID = @LocId)
+GO
+CREATE PROCEDURE [dbo].[rptInformation_UpdateFlagDevice] (@flag bit, @Device nvarchar(50))
+AS
+UPDATE Information SET FlagD = @flag WHERE DeviceName = @Device
+GO
+CREATE PROCEDURE [dbo].[Location_displayflag] (@flag bit)
+AS
+SELECT * FROM Location WHERE Flag = @flag ORDER BY Node
+GO
+CREATE PROCEDURE [dbo].[rptRule_UpdateFlag] (@flag bit)
+AS
+UPDATE Guard SET Flag = @flag
+GO
+CREATE PROCEDURE [dbo].[rptRule_UpdateFlagGuard] (@Flag bit, @GuardID int)
+AS
+UPDATE Guard SET Flag = @Flag WHERE GuardID = @GuardID
+GO
+CREATE PROCEDURE [dbo].[rptRule_DisplayGuard]
+AS
+SELECT GuardID, Name, Family, Name + ' ' + Family AS Name1, Flag FROM Guard ORDER BY GuardID
+GO
+CREATE PROCEDURE [dbo].[rptRule_Insert] (@fromdate char(10), @untildate char(10))
+AS
+SELECT r.ID, r.GuardID, r.CardID, r.SDate, r.EDate, g.Name, g.Family, g.Name + ' ' + g.Family AS Name1
+FROM rules AS r INNER JOIN Guard AS g ON r.GuardID = g.GuardID
+WHERE g.Flag = 1 AND r.SDate <= @untildate AND r.EDate >= @fromdate
+ORDER BY r.GuardID, r.SDate
+GO
+CREATE PROCEDURE [dbo].[rptGuard_Insert] (@flag bit)
+AS
+SELECT GuardID, Name, Family, Name + ' ' + Family AS Name1 FROM Guard WHERE Flag = @flag ORDER BY GuardID
+GO
