@@ -185,6 +185,140 @@ END //
 
 -- Locations, guard card rules and project rules (jobs 6, 7, 8)
 
+-- Location.ID is the card number of the location's tag; Location.Node is its place in the checkpoint
+-- tree, in digits that begin with its parent's digits (Shift_Detail.LocID points to it). The parent of
+-- a node is the location whose Node is the longest proper prefix of it; node 0 is the tree's root, the
+-- parent of every location that has no other.
+
+CREATE FUNCTION Location_ParentNode(Node int) RETURNS int READS SQL DATA
+  RETURN IFNULL((SELECT p.Node FROM Location p
+                 WHERE LENGTH(p.Node) < LENGTH(Node) AND CAST(Node AS CHAR) LIKE CONCAT(p.Node, '%')
+                 ORDER BY LENGTH(p.Node) DESC LIMIT 1), 0) //
+
+CREATE PROCEDURE Location_Insert(Name nvarchar(50), ID char(8), Node int, Active BOOLEAN)
+  INSERT INTO Location (ID, Name, Node, Active, Flag) VALUES (ID, Name, Node, Active, 0) //
+
+CREATE PROCEDURE Location_Update(ID char(8), Name nvarchar(50), Active BOOLEAN, Old_ID char(8))
+  UPDATE Location SET Location.ID = ID, Location.Name = Name, Location.Active = Active
+  WHERE Location.ID = Old_ID //
+
+CREATE PROCEDURE Location_Delete(Node int)
+  DELETE FROM Location WHERE Location.Node = Node //
+
+CREATE PROCEDURE Location_Display()
+  SELECT * FROM Location ORDER BY Location.Node //
+
+-- The children of a node (of the root for 0).
+CREATE PROCEDURE Location_Node(Node int)
+  SELECT * FROM Location
+  WHERE Location.Node <> Node AND Location_ParentNode(Location.Node) = Node
+  ORDER BY Location.Node //
+
+CREATE PROCEDURE location_NodeParent(Node int)
+  SELECT * FROM Location WHERE Location.Node = Location_ParentNode(Node) //
+
+-- The largest child of a node (of the root for 0), or 0 where it has none.
+CREATE PROCEDURE Location_maxnode0(Node int)
+  SELECT IFNULL(MAX(Location.Node), 0) AS MaxNode FROM Location
+  WHERE Location.Node <> Node AND Location_ParentNode(Location.Node) = Node //
+
+-- The locations of a level (nodes of Len digits) whose name holds Name.
+CREATE PROCEDURE Location_Len(Len int, Name nvarchar(50))
+  SELECT * FROM Location
+  WHERE LENGTH(Location.Node) = Len AND Location.Name LIKE CONCAT('%', IFNULL(Name, ''), '%')
+  ORDER BY Location.Node //
+
+-- A node and the nodes under it whose name holds Name.
+CREATE PROCEDURE Location_SubLen(Node int, Name nvarchar(50))
+  SELECT * FROM Location
+  WHERE CAST(Location.Node AS CHAR) LIKE CONCAT(Node, '%') AND Location.Name LIKE CONCAT('%', IFNULL(Name, ''), '%')
+  ORDER BY Location.Node //
+
+-- Another location holding the card ID (on changing a location's card from OldID).
+CREATE PROCEDURE Location_ID(ID char(8), OldID char(8))
+  SELECT * FROM Location WHERE Location.ID = ID AND Location.ID <> OldID //
+
+-- A location holding the card ID (on adding a location).
+CREATE PROCEDURE Location_ID1(ID char(8))
+  SELECT * FROM Location WHERE Location.ID = ID //
+
+-- The project rules that give the card to a guard (a location's card must not be a guard's).
+CREATE PROCEDURE Location_PrjRules(CardID char(8))
+  SELECT * FROM prjRules WHERE prjRules.CardID = CardID //
+
+CREATE PROCEDURE Location_flag(flag BOOLEAN, Node int)
+  UPDATE Location SET Location.Flag = flag WHERE Location.Node = Node //
+
+CREATE PROCEDURE Location_flag1(flag BOOLEAN)
+  UPDATE Location SET Location.Flag = flag //
+
+-- Guard card rules (job 7): a rule gives the card CardID to the guard GuardID from SDate to EDate.
+
+CREATE PROCEDURE Rules_Display()
+  SELECT rules.*, Guard.Name, Guard.Family FROM rules LEFT JOIN Guard ON Guard.GuardID = rules.GuardID
+  ORDER BY rules.GuardID, rules.SDate //
+
+CREATE PROCEDURE Rules_Display_Detail(GuardID int)
+  SELECT * FROM rules WHERE rules.GuardID = GuardID ORDER BY rules.SDate //
+
+CREATE PROCEDURE Rules_Insert(GuardID int, SDate char(10), EDate char(10), CardID char(8))
+  INSERT INTO rules (GuardID, SDate, EDate, CardID) VALUES (GuardID, SDate, EDate, CardID) //
+
+CREATE PROCEDURE Rules_Update(SDate char(10), EDate char(10), CardID char(8), Old_ID int)
+  UPDATE rules SET rules.SDate = SDate, rules.EDate = EDate, rules.CardID = CardID WHERE rules.ID = Old_ID //
+
+CREATE PROCEDURE Rules_Delete(GuardID int, ID int)
+  DELETE FROM rules WHERE rules.GuardID = GuardID AND rules.ID = ID //
+
+-- The rules that overlap SDate..EDate: for the card (Rule_Error, Rule_Error1) or for the guard
+-- (Rule_Error2, Rule_Error3); the 1 and 3 forms leave out the rule ID itself (on its update).
+
+CREATE PROCEDURE Rule_Error(SDate char(10), EDate char(10), CardID char(8))
+  SELECT * FROM rules WHERE rules.CardID = CardID AND rules.SDate <= EDate AND rules.EDate >= SDate //
+
+CREATE PROCEDURE Rule_Error1(SDate char(10), EDate char(10), CardID char(8), ID int)
+  SELECT * FROM rules
+  WHERE rules.CardID = CardID AND rules.SDate <= EDate AND rules.EDate >= SDate AND rules.ID <> ID //
+
+CREATE PROCEDURE Rule_Error2(SDate char(10), EDate char(10), GuardID int)
+  SELECT * FROM rules WHERE rules.GuardID = GuardID AND rules.SDate <= EDate AND rules.EDate >= SDate //
+
+CREATE PROCEDURE Rule_Error3(SDate char(10), EDate char(10), GuardID int, ID int)
+  SELECT * FROM rules
+  WHERE rules.GuardID = GuardID AND rules.SDate <= EDate AND rules.EDate >= SDate AND rules.ID <> ID //
+
+-- Project rules (job 8): cards given to guards as rules are, kept apart from them.
+
+CREATE TABLE prjRules (
+  ID int NOT NULL AUTO_INCREMENT PRIMARY KEY,
+  GuardID int NULL,
+  CardID char(8) NULL,
+  SDate char(10) NULL,
+  EDate char(10) NULL
+) //
+
+CREATE PROCEDURE prjRules_Display()
+  SELECT prjRules.*, Guard.Name, Guard.Family FROM prjRules LEFT JOIN Guard ON Guard.GuardID = prjRules.GuardID
+  ORDER BY prjRules.GuardID, prjRules.SDate //
+
+-- The guards that have project rules, one row each.
+CREATE PROCEDURE prjRules_Display1()
+  SELECT DISTINCT prjRules.GuardID, Guard.Name, Guard.Family
+  FROM prjRules LEFT JOIN Guard ON Guard.GuardID = prjRules.GuardID ORDER BY prjRules.GuardID //
+
+CREATE PROCEDURE prjRules_Display_Detail(GuardID int)
+  SELECT * FROM prjRules WHERE prjRules.GuardID = GuardID ORDER BY prjRules.SDate //
+
+CREATE PROCEDURE prjRules_Insert(GuardID int, SDate char(10), EDate char(10), CardID char(8))
+  INSERT INTO prjRules (GuardID, SDate, EDate, CardID) VALUES (GuardID, SDate, EDate, CardID) //
+
+CREATE PROCEDURE prjRules_Update(SDate char(10), EDate char(10), CardID char(8), Old_ID int)
+  UPDATE prjRules SET prjRules.SDate = SDate, prjRules.EDate = EDate, prjRules.CardID = CardID
+  WHERE prjRules.ID = Old_ID //
+
+CREATE PROCEDURE prjRules_Delete_Total(GuardID int)
+  DELETE FROM prjRules WHERE prjRules.GuardID = GuardID //
+
 -- Shifts, shift details, the guard calendar and the calendar report (jobs 9, 10, 16)
 
 -- Patrol records, the import of device records, invalid records and variance (jobs 11 to 14)
