@@ -165,6 +165,154 @@ INSERT INTO Device (Name, Flag) VALUES (@Name, @Flag)
 GO
 
 -- Locations, guard card rules and project rules (jobs 6, 7, 8)
+-- Location.ID is the card number of the location's tag; Location.Node its place in the checkpoint tree,
+-- in digits that begin with its parent's digits. The parent of a node is the location whose Node is the
+-- longest proper prefix of it; node 0 is the root.
+
+CREATE FUNCTION [dbo].[Location_ParentNode] (@Node int) RETURNS int
+AS
+BEGIN
+	RETURN ISNULL((SELECT TOP 1 p.Node FROM Location p
+		WHERE LEN(CAST(p.Node AS varchar(20))) < LEN(CAST(@Node AS varchar(20)))
+		AND CAST(@Node AS varchar(20)) LIKE CAST(p.Node AS varchar(20)) + '%'
+		ORDER BY LEN(CAST(p.Node AS varchar(20))) DESC), 0)
+END
+GO
+CREATE PROCEDURE [dbo].[Location_Insert] (@Name nvarchar(50), @ID char(8), @Node int, @Active bit)
+AS
+INSERT INTO Location (ID, Name, Node, Active, Flag) VALUES (@ID, @Name, @Node, @Active, 0)
+GO
+CREATE PROCEDURE [dbo].[Location_Update] (@ID char(8), @Name nvarchar(50), @Active bit, @Old_ID char(8))
+AS
+UPDATE Location SET ID = @ID, Name = @Name, Active = @Active WHERE ID = @Old_ID
+GO
+CREATE PROCEDURE [dbo].[Location_Delete] (@Node int)
+AS
+DELETE FROM Location WHERE Node = @Node
+GO
+CREATE PROCEDURE [dbo].[Location_Display]
+AS
+SELECT * FROM Location ORDER BY Node
+GO
+CREATE PROCEDURE [dbo].[Location_Node] (@Node int)
+AS
+SELECT * FROM Location WHERE Node <> @Node AND dbo.Location_ParentNode(Node) = @Node ORDER BY Node
+GO
+CREATE PROCEDURE [dbo].[location_NodeParent] (@Node int)
+AS
+SELECT * FROM Location WHERE Node = dbo.Location_ParentNode(@Node)
+GO
+CREATE PROCEDURE [dbo].[Location_maxnode0] (@Node int)
+AS
+SELECT ISNULL(MAX(Node), 0) AS MaxNode FROM Location WHERE Node <> @Node AND dbo.Location_ParentNode(Node) = @Node
+GO
+CREATE PROCEDURE [dbo].[Location_Len] (@Len int, @Name nvarchar(50))
+AS
+SELECT * FROM Location WHERE LEN(CAST(Node AS varchar(20))) = @Len AND Name LIKE '%' + ISNULL(@Name, '') + '%' ORDER BY Node
+GO
+CREATE PROCEDURE [dbo].[Location_SubLen] (@Node int, @Name nvarchar(50))
+AS
+SELECT * FROM Location
+WHERE CAST(Node AS varchar(20)) LIKE CAST(@Node AS varchar(20)) + '%' AND Name LIKE '%' + ISNULL(@Name, '') + '%'
+ORDER BY Node
+GO
+CREATE PROCEDURE [dbo].[Location_ID] (@ID char(8), @OldID char(8))
+AS
+SELECT * FROM Location WHERE ID = @ID AND ID <> @OldID
+GO
+CREATE PROCEDURE [dbo].[Location_ID1] (@ID char(8))
+AS
+SELECT * FROM Location WHERE ID = @ID
+GO
+CREATE PROCEDURE [dbo].[Location_PrjRules] (@CardID char(8))
+AS
+SELECT * FROM prjRules WHERE CardID = @CardID
+GO
+CREATE PROCEDURE [dbo].[Location_flag] (@flag bit, @Node int)
+AS
+UPDATE Location SET Flag = @flag WHERE Node = @Node
+GO
+CREATE PROCEDURE [dbo].[Location_flag1] (@flag bit)
+AS
+UPDATE Location SET Flag = @flag
+GO
+
+-- Guard card rules: a rule gives the card CardID to the guard GuardID from SDate to EDate.
+
+CREATE PROCEDURE [dbo].[Rules_Display]
+AS
+SELECT rules.*, Guard.Name, Guard.Family FROM rules LEFT JOIN Guard ON Guard.GuardID = rules.GuardID
+ORDER BY rules.GuardID, rules.SDate
+GO
+CREATE PROCEDURE [dbo].[Rules_Display_Detail] (@GuardID int)
+AS
+SELECT * FROM rules WHERE GuardID = @GuardID ORDER BY SDate
+GO
+CREATE PROCEDURE [dbo].[Rules_Insert] (@GuardID int, @SDate char(10), @EDate char(10), @CardID char(8))
+AS
+INSERT INTO rules (GuardID, SDate, EDate, CardID) VALUES (@GuardID, @SDate, @EDate, @CardID)
+GO
+CREATE PROCEDURE [dbo].[Rules_Update] (@SDate char(10), @EDate char(10), @CardID char(8), @Old_ID int)
+AS
+UPDATE rules SET SDate = @SDate, EDate = @EDate, CardID = @CardID WHERE ID = @Old_ID
+GO
+CREATE PROCEDURE [dbo].[Rules_Delete] (@GuardID int, @ID int)
+AS
+DELETE FROM rules WHERE GuardID = @GuardID AND ID = @ID
+GO
+CREATE PROCEDURE [dbo].[Rule_Error] (@SDate char(10), @EDate char(10), @CardID char(8))
+AS
+SELECT * FROM rules WHERE CardID = @CardID AND SDate <= @EDate AND EDate >= @SDate
+GO
+CREATE PROCEDURE [dbo].[Rule_Error1] (@SDate char(10), @EDate char(10), @CardID char(8), @ID int)
+AS
+SELECT * FROM rules WHERE CardID = @CardID AND SDate <= @EDate AND EDate >= @SDate AND ID <> @ID
+GO
+CREATE PROCEDURE [dbo].[Rule_Error2] (@SDate char(10), @EDate char(10), @GuardID int)
+AS
+SELECT * FROM rules WHERE GuardID = @GuardID AND SDate <= @EDate AND EDate >= @SDate
+GO
+CREATE PROCEDURE [dbo].[Rule_Error3] (@SDate char(10), @EDate char(10), @GuardID int, @ID int)
+AS
+SELECT * FROM rules WHERE GuardID = @GuardID AND SDate <= @EDate AND EDate >= @SDate AND ID <> @ID
+GO
+
+-- Project rules: cards given to guards as rules are, kept apart from them.
+
+CREATE TABLE [dbo].[prjRules] (
+	[ID] int NOT NULL IDENTITY(1, 1) PRIMARY KEY,
+	[GuardID] int NULL,
+	[CardID] char(8) NULL,
+	[SDate] char(10) NULL,
+	[EDate] char(10) NULL
+)
+GO
+CREATE PROCEDURE [dbo].[prjRules_Display]
+AS
+SELECT prjRules.*, Guard.Name, Guard.Family FROM prjRules LEFT JOIN Guard ON Guard.GuardID = prjRules.GuardID
+ORDER BY prjRules.GuardID, prjRules.SDate
+GO
+CREATE PROCEDURE [dbo].[prjRules_Display1]
+AS
+SELECT DISTINCT prjRules.GuardID, Guard.Name, Guard.Family
+FROM prjRules LEFT JOIN Guard ON Guard.GuardID = prjRules.GuardID ORDER BY prjRules.GuardID
+GO
+CREATE PROCEDURE [dbo].[prjRules_Display_Detail] (@GuardID int)
+AS
+SELECT * FROM prjRules WHERE GuardID = @GuardID ORDER BY SDate
+GO
+CREATE PROCEDURE [dbo].[prjRules_Insert] (@GuardID int, @SDate char(10), @EDate char(10), @CardID char(8))
+AS
+INSERT INTO prjRules (GuardID, SDate, EDate, CardID) VALUES (@GuardID, @SDate, @EDate, @CardID)
+GO
+CREATE PROCEDURE [dbo].[prjRules_Update] (@SDate char(10), @EDate char(10), @CardID char(8), @Old_ID int)
+AS
+UPDATE prjRules SET SDate = @SDate, EDate = @EDate, CardID = @CardID WHERE ID = @Old_ID
+GO
+CREATE PROCEDURE [dbo].[prjRules_Delete_Total] (@GuardID int)
+AS
+DELETE FROM prjRules WHERE GuardID = @GuardID
+GO
 
 -- Shifts, shift details, the guard calendar and the calendar report (jobs 9, 10, 16)
 
