@@ -189,6 +189,268 @@ END //
 
 -- Patrol records, the import of device records, invalid records and variance (jobs 11 to 14)
 
+CREATE PROCEDURE Information_Insert(CartID char(8), DDate char(10), TTime char(5), DeviceName nvarchar(50), Flag int)
+  INSERT INTO Information (CartID, DDate, TTime, DeviceName, Flag) VALUES (CartID, DDate, TTime, DeviceName, Flag) //
+
+CREATE PROCEDURE Information_Display()
+  SELECT Information.*, CONCAT(Guard.Name, ' ', Guard.Family) AS GuardName
+  FROM Information LEFT OUTER JOIN Guard ON Information.GuardID = Guard.GuardID
+  ORDER BY Information.ID //
+
+-- The records marked by Flag (Information_Insert's flag, Information_UpdateFlag), as Information_Display shows them.
+CREATE PROCEDURE Information_Display1()
+  SELECT Information.*, CONCAT(Guard.Name, ' ', Guard.Family) AS GuardName
+  FROM Information LEFT OUTER JOIN Guard ON Information.GuardID = Guard.GuardID
+  WHERE Information.Flag = 1
+  ORDER BY Information.ID //
+
+CREATE PROCEDURE Information_Delete(ID int)
+  DELETE FROM Information WHERE Information.ID = ID //
+
+CREATE PROCEDURE Information_UpdateFlag(flag int)
+  UPDATE Information SET Information.Flag = flag //
+
+CREATE PROCEDURE Information_UpdateGuardID(GuardID int, Old_GuardID int)
+  UPDATE Information SET Information.GuardID = GuardID WHERE Information.GuardID = Old_GuardID //
+
+-- A guard card's rule gives the guard, a location tag (Location.ID) the location name, only where not yet set.
+CREATE PROCEDURE Information_Rule()
+BEGIN
+  UPDATE Information SET Information.GuardID =
+    (SELECT P.GuardID FROM rules P
+     WHERE Information.CartID = P.CardID AND Information.DDate >= P.SDate AND Information.DDate <= P.EDate LIMIT 1)
+  WHERE Information.GuardID IS NULL;
+  UPDATE Information SET Information.LocationName =
+    (SELECT L.Name FROM Location AS L WHERE L.ID = Information.CartID LIMIT 1)
+  WHERE Information.LocationName IS NULL;
+END //
+
+-- A location record with no guard takes the guard of the last guard record before it (in ID order).
+CREATE PROCEDURE Information_Cursor()
+BEGIN
+  DECLARE done INT DEFAULT 0;
+  DECLARE tmpID int;
+  DECLARE tmpGuardID1, tmpGuardID2, tmpLocID1, tmpLocID2 varchar(20);
+  DECLARE mycursor CURSOR FOR SELECT Information.ID, Information.GuardID, Information.LocationName FROM Information ORDER BY Information.ID;
+  DECLARE CONTINUE HANDLER FOR NOT FOUND SET done = 1;
+  OPEN mycursor;
+  FETCH mycursor INTO tmpID, tmpGuardID1, tmpLocID1;
+  WHILE done = 0 DO
+    IF tmpGuardID2 IS NOT NULL THEN
+      IF (tmpGuardID2 <> tmpGuardID1) OR (tmpGuardID1 IS NULL) THEN
+        SET tmpGuardID1 = tmpGuardID2;
+      END IF;
+    ELSEIF (tmpGuardID1 IS NOT NULL) AND (tmpLocID2 IS NULL) THEN
+      SET tmpGuardID2 = tmpGuardID1;
+    ELSEIF tmpGuardID1 IS NOT NULL THEN
+      UPDATE Information SET Information.GuardID = tmpGuardID1 WHERE Information.ID = tmpID;
+    END IF;
+    FETCH mycursor INTO tmpID, tmpGuardID2, tmpLocID2;
+  END WHILE;
+  CLOSE mycursor;
+END //
+
+-- Records downloaded from a device wait in DumpTemp until they are moved into Information.
+
+CREATE PROCEDURE DumpTemp_Insert(CartID char(8), DDate char(10), TTime char(5), DeviceName char(50), Flag int, SerialNumber nvarchar(6))
+  INSERT INTO DumpTemp (CartID, DDate, TTime, DeviceName, Flag, SerialNumber)
+  VALUES (CartID, DDate, TTime, DeviceName, Flag, SerialNumber) //
+
+-- As in SqlText, Flag takes no part in the search.
+CREATE PROCEDURE DumpTemp_Search(CartID char(8), DDate char(10), TTime char(5), DeviceName nvarchar(50), Flag int)
+  SELECT * FROM Information
+  WHERE Information.CartID = CartID AND Information.DDate = DDate AND Information.TTime = TTime AND Information.DeviceName = DeviceName
+  UNION
+  SELECT * FROM DumpTemp
+  WHERE DumpTemp.CartID = CartID AND DumpTemp.DDate = DDate AND DumpTemp.TTime = TTime AND DumpTemp.DeviceName = DeviceName //
+
+CREATE PROCEDURE DumpTemp_Rule()
+BEGIN
+  UPDATE DumpTemp SET DumpTemp.GuardID =
+    (SELECT P.GuardID FROM rules P
+     WHERE DumpTemp.CartID = P.CardID AND DumpTemp.DDate >= P.SDate AND DumpTemp.DDate <= P.EDate);
+  UPDATE DumpTemp SET DumpTemp.LocationName =
+    (SELECT L.Name FROM Location AS L WHERE L.ID = DumpTemp.CartID);
+  SELECT * FROM DumpTemp;
+END //
+
+CREATE PROCEDURE DumpTemp_Display()
+  SELECT DumpTemp.*, CONCAT(Guard.Name, ' ', Guard.Family) AS GuardName
+  FROM DumpTemp LEFT OUTER JOIN Guard ON DumpTemp.GuardID = Guard.GuardID
+  ORDER BY DumpTemp.ID //
+
+CREATE PROCEDURE DumpTemp_Delete()
+  DELETE FROM DumpTemp WHERE DumpTemp.ID > 0 //
+
+-- Moves DumpTemp's records into Information, drops those already there and returns their count.
+CREATE PROCEDURE DumpTemp_InsertToInformation()
+BEGIN
+  DECLARE done INT DEFAULT 0;
+  DECLARE vID, vGuardID, NewId int;
+  DECLARE vCartID char(8);
+  DECLARE vDDate char(10);
+  DECLARE vTTime char(5);
+  DECLARE vSerialNumber nvarchar(6);
+  DECLARE vDeviceName, vLocationName nvarchar(50);
+  DECLARE vFlag BOOLEAN;
+  DECLARE CountRepeatedRec int DEFAULT 0;
+  DECLARE cur CURSOR FOR SELECT DumpTemp.ID, DumpTemp.CartID, DumpTemp.DDate, DumpTemp.TTime, DumpTemp.DeviceName,
+    DumpTemp.GuardID, DumpTemp.LocationName, DumpTemp.Flag, DumpTemp.SerialNumber FROM DumpTemp;
+  DECLARE CONTINUE HANDLER FOR NOT FOUND SET done = 1;
+  OPEN cur;
+  FETCH cur INTO vID, vCartID, vDDate, vTTime, vDeviceName, vGuardID, vLocationName, vFlag, vSerialNumber;
+  WHILE done = 0 DO
+    IF NOT EXISTS (SELECT * FROM Information WHERE Information.CartID = vCartID AND Information.DDate = vDDate
+                   AND Information.TTime = vTTime AND Information.DeviceName = vDeviceName AND Information.SerialNumber = vSerialNumber) THEN
+      INSERT INTO Information (CartID, DDate, TTime, DeviceName, GuardID, LocationName, Flag, SerialNumber)
+      VALUES (vCartID, vDDate, vTTime, vDeviceName, vGuardID, vLocationName, vFlag, vSerialNumber);
+      SET NewId = LAST_INSERT_ID();
+      IF NewId > 0 THEN
+        DELETE FROM DumpTemp WHERE DumpTemp.ID = vID;
+      END IF;
+    ELSE
+      SET CountRepeatedRec = CountRepeatedRec + 1;
+      DELETE FROM DumpTemp WHERE DumpTemp.ID = vID;
+    END IF;
+    FETCH cur INTO vID, vCartID, vDDate, vTTime, vDeviceName, vGuardID, vLocationName, vFlag, vSerialNumber;
+  END WHILE;
+  CLOSE cur;
+  SELECT CountRepeatedRec;
+END //
+
+-- Invalid records and their repair. A record's device is invalid where it is no Device, its card where it is
+-- neither a location tag nor a guard card within its rule's dates, its guard where no rule or no Guard gives one.
+
+CREATE PROCEDURE InvalidCard_GetList(FromDate nvarchar(10), ToDate nvarchar(10), SelectMode nvarchar(50))
+BEGIN
+  SELECT total.*, a.InvalidDevice, b.InvalidCart, c.InvalidGuard
+  FROM Information AS total
+  LEFT OUTER JOIN
+    (SELECT i.ID, '1' AS InvalidDevice FROM Information i
+     WHERE NOT EXISTS (SELECT * FROM Device d WHERE i.DeviceName = d.Name) OR i.DeviceName IS NULL) AS a
+    ON total.ID = a.ID
+  LEFT OUTER JOIN
+    (SELECT i.ID, '1' AS InvalidCart FROM Information i
+     WHERE (NOT EXISTS (SELECT * FROM Location l WHERE i.CartID = l.ID)
+            AND NOT EXISTS (SELECT * FROM rules g WHERE i.CartID = g.CardID AND i.DDate >= g.SDate AND i.DDate <= g.EDate))
+        OR i.CartID IS NULL) AS b
+    ON total.ID = b.ID
+  LEFT OUTER JOIN
+    (SELECT i.ID, '1' AS InvalidGuard FROM Information i
+     WHERE (i.GuardID IS NULL AND NOT EXISTS (SELECT * FROM rules g WHERE i.CartID = g.CardID))
+        OR (i.GuardID IS NOT NULL AND NOT EXISTS (SELECT * FROM Guard g WHERE i.GuardID = g.GuardID))) AS c
+    ON total.ID = c.ID
+  WHERE total.DDate >= FromDate AND total.DDate <= ToDate
+    AND (SelectMode = 'AllRow'
+         OR (SelectMode = 'InvalidRow' AND (a.InvalidDevice IS NOT NULL OR b.InvalidCart IS NOT NULL OR c.InvalidGuard IS NOT NULL)))
+  ORDER BY total.ID;
+END //
+
+-- All the records of the dates, for the repair form.
+CREATE PROCEDURE InvalidCard_Display(BDate nvarchar(10), EDate nvarchar(10))
+  SELECT f.*, CONCAT(g.Name, ' ', g.Family) AS GuardName
+  FROM Information f LEFT OUTER JOIN Guard g ON f.GuardID = g.GuardID
+  WHERE f.DDate >= BDate AND f.DDate <= EDate
+  ORDER BY f.DDate, f.TTime //
+
+-- Guard card records (no location) whose guard is missing or no Guard.
+CREATE PROCEDURE InvalidCard_GuardID(BDate nvarchar(10), EDate nvarchar(10))
+  SELECT f.*
+  FROM Information f
+  WHERE f.LocationName IS NULL AND (f.GuardID IS NULL OR NOT EXISTS (SELECT * FROM Guard g WHERE g.GuardID = f.GuardID))
+    AND f.DDate >= BDate AND f.DDate <= EDate
+  ORDER BY f.DDate, f.TTime //
+
+-- Records with neither a guard nor a known location.
+CREATE PROCEDURE InvalidCard_GuardIDLocation(BDate nvarchar(10), EDate nvarchar(10))
+  SELECT f.*
+  FROM Information f
+  WHERE f.GuardID IS NULL AND (f.LocationName IS NULL OR NOT EXISTS (SELECT * FROM Location l WHERE l.Name = f.LocationName))
+    AND f.DDate >= BDate AND f.DDate <= EDate
+  ORDER BY f.DDate, f.TTime //
+
+-- As SqlText leaves it in force (its second CREATE): location records with no guard.
+CREATE PROCEDURE InvalidCard_DeviceName(BDate nvarchar(10), EDate nvarchar(10))
+  SELECT f.*, CONCAT(g.Name, ' ', g.Family) AS GuardName
+  FROM Information f LEFT OUTER JOIN Guard g ON f.GuardID = g.GuardID
+  WHERE f.GuardID IS NULL AND f.LocationName IS NOT NULL AND f.DDate >= BDate AND f.DDate <= EDate
+  ORDER BY f.DDate, f.TTime //
+
+CREATE PROCEDURE InvalidCard_UpdateGuardID(GuardID int, ID int)
+  UPDATE Information SET Information.GuardID = GuardID WHERE Information.ID = ID //
+
+CREATE PROCEDURE InvalidCard_UpdateFirstGuardID(CartID int, GuardID int, ID int)
+  UPDATE Information SET Information.CartID = CartID, Information.GuardID = GuardID WHERE Information.ID = ID //
+
+-- The location of the tree node LocationID gives the record its card and location name.
+CREATE PROCEDURE InvalidCard_UpdateLocationID(LocationID int, ID int)
+BEGIN
+  DECLARE LocID int;
+  DECLARE LocName nvarchar(255);
+  SELECT Location.ID, Location.Name INTO LocID, LocName FROM Location WHERE Location.Node = LocationID LIMIT 1;
+  UPDATE Information SET Information.CartID = LocID, Information.LocationName = LocName WHERE Information.ID = ID;
+END //
+
+CREATE PROCEDURE InvalidCard_InsertGuardID(GuardID int, ID int)
+  UPDATE Information SET Information.GuardID = GuardID WHERE Information.ID = ID //
+
+CREATE PROCEDURE InvalidCard_InsertLocation(ID int, LocationName nvarchar(50))
+  UPDATE Information SET Information.LocationName = LocationName WHERE Information.ID = ID //
+
+CREATE PROCEDURE InvalidCard_InsertDeviceName(ID int, DeviceName nvarchar(50))
+  UPDATE Information SET Information.DeviceName = DeviceName WHERE Information.ID = ID //
+
+-- The guard (location) of a record, where its time lies in BeginTime..EndTime and its date in FromDate..UntilDate.
+CREATE PROCEDURE InvalidCard_InsertGuardIDs(GuardID int, ID int, DeviceName nvarchar(50), TTime char(5), BeginTime nvarchar(5),
+    EndTime nvarchar(5), FromDate nvarchar(10), UntilDate nvarchar(10), DDate nvarchar(10))
+  UPDATE Information SET Information.GuardID = GuardID
+  WHERE Information.ID = ID AND TTime >= BeginTime AND TTime <= EndTime AND Information.DeviceName = DeviceName
+    AND FromDate <= DDate AND UntilDate >= DDate //
+
+CREATE PROCEDURE InvalidCard_InsertLocations(ID int, LocationName nvarchar(50), DeviceName nvarchar(50), TTime char(5),
+    BeginTime nvarchar(5), EndTime nvarchar(5), FromDate nvarchar(10), UntilDate nvarchar(10), DDate nvarchar(10))
+  UPDATE Information SET Information.LocationName = LocationName
+  WHERE Information.ID = ID AND TTime >= BeginTime AND TTime <= EndTime AND Information.DeviceName = DeviceName
+    AND FromDate <= DDate AND UntilDate >= DDate //
+
+-- Patrol deviations (variance) of a guard's shift.
+
+CREATE PROCEDURE Variance_Insert(GuardID int, ShiftID int, LocID int, TTime char(5), `Variance` int, CountVariance int,
+    CountSookhte int, `Sum` int, DDate char(10))
+  INSERT INTO `Variance` (GuardID, ShiftID, LocID, TTime, `Variance`, CountVariance, CountSookhte, `Sum`, DDate)
+  VALUES (GuardID, ShiftID, LocID, TTime, `Variance`, CountVariance, CountSookhte, `Sum`, DDate) //
+
+CREATE PROCEDURE Variance_Display(GuardID int, ShiftID int)
+  SELECT * FROM `Variance` v WHERE v.GuardID = GuardID AND v.ShiftID = ShiftID ORDER BY v.ID //
+
+CREATE PROCEDURE Variance_Delete(GuardID int, ShiftID int)
+  DELETE FROM `Variance` WHERE `Variance`.GuardID = GuardID AND `Variance`.ShiftID = ShiftID //
+
+-- The locations of the guard's shift on the date that no record of the date reached.
+CREATE PROCEDURE RptVariance_NotLocation(`date` nvarchar(10), shiftid int, Guardid int)
+  SELECT Shift_Detail.LocID, Calender.GuardID, Calender.Date, Calender.ShiftID, Location.Name AS locName,
+         CONCAT(Guard.Name, ' ', Guard.Family) AS GuardName
+  FROM Calender INNER JOIN Shift_Detail ON Calender.ShiftID = Shift_Detail.ShiftID
+    LEFT OUTER JOIN Location ON Shift_Detail.LocID = Location.Node
+    LEFT OUTER JOIN Guard ON Calender.GuardID = Guard.GuardID
+  WHERE Calender.Date = `date` AND Calender.ShiftID = shiftid AND Calender.GuardID = Guardid
+    AND Shift_Detail.LocID NOT IN
+      (SELECT IFNULL(Location_1.Node, 0) FROM Information LEFT OUTER JOIN Location AS Location_1
+         ON Information.LocationName = Location_1.Name
+       WHERE Information.DDate = `date`) //
+
+-- The shift's details that pass midnight.
+CREATE PROCEDURE Variance_IncDate(ShiftID int)
+  SELECT * FROM Shift_Detail WHERE Shift_Detail.BTime >= Shift_Detail.ETime AND Shift_Detail.ShiftID = ShiftID //
+
+CREATE PROCEDURE Information_ListByGuardDate(GuardID nvarchar(10), `Date` nvarchar(10))
+  SELECT * FROM Information i WHERE i.GuardID = GuardID AND i.DDate = `Date` //
+
+CREATE PROCEDURE Sp_GetLastCheck(DDate nvarchar(10), GaurdId nvarchar(10), BeginTime nvarchar(10))
+  SELECT Information.TTime FROM Information
+  WHERE Information.DDate = DDate AND Information.TTime > BeginTime AND Information.GuardID = GaurdId
+  ORDER BY Information.ID DESC LIMIT 1 //
+
 -- The main patrol report and the rule and guard reports (jobs 15, 17)
 
 DELIMITER ;
