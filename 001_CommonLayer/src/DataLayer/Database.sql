@@ -318,6 +318,74 @@ GO
 
 -- Patrol records, the import of device records, invalid records and variance (jobs 11 to 14)
 
+CREATE PROCEDURE [dbo].[Information_Insert] (@CartID char(8), @DDate char(10), @TTime char(5), @DeviceName nvarchar(50), @Flag int)
+AS
+INSERT INTO Information (CartID, DDate, TTime, DeviceName, Flag) VALUES (@CartID, @DDate, @TTime, @DeviceName, @Flag)
+GO
+CREATE PROCEDURE [dbo].[Information_Delete] (@ID int)
+AS
+DELETE FROM Information WHERE ID = @ID
+GO
+CREATE PROCEDURE [dbo].[Information_UpdateGuardID] (@GuardID int, @Old_GuardID int)
+AS
+UPDATE Information SET GuardID = @GuardID WHERE GuardID = @Old_GuardID
+GO
+CREATE PROCEDURE [dbo].[Information_UpdateFlag] (@flag int)
+AS
+UPDATE Information SET Flag = @flag
+GO
+CREATE PROCEDURE [dbo].[Information_Display1]
+AS
+SELECT Information.*, Guard.Name + ' ' + Guard.Family AS GuardName
+FROM Information LEFT OUTER JOIN Guard ON Information.GuardID = Guard.GuardID
+WHERE Information.Flag = 1
+ORDER BY Information.ID
+GO
+CREATE PROCEDURE [dbo].[DumpTemp_Search]
+	@Cartid CHAR(8), @DDate CHAR(10), @TTime CHAR(5), @DeviceName NVARCHAR(50), @flag bit
+AS
+(SELECT * FROM dbo.Information WHERE cartid=@cartid AND DDate=@DDate AND TTime=@TTime AND DeviceName=@DeviceName
+UNION
+SELECT * FROM dbo.DumpTemp WHERE cartid=@cartid AND DDate=@DDate AND TTime=@TTime AND DeviceName=@DeviceName)
+GO
+CREATE PROCEDURE [dbo].[InvalidCard_InsertGuardID] (@GuardID int, @ID int)
+AS
+UPDATE Information SET GuardID = @GuardID WHERE ID = @ID
+GO
+CREATE PROCEDURE [dbo].[InvalidCard_InsertLocation] (@ID int, @LocationName nvarchar(50))
+AS
+UPDATE Information SET LocationName = @LocationName WHERE ID = @ID
+GO
+CREATE PROCEDURE [dbo].[InvalidCard_Display] (@BDate nvarchar(10), @EDate nvarchar(10))
+AS
+SELECT f.*, g.Name + ' ' + g.Family AS GuardName
+FROM Information f LEFT OUTER JOIN Guard g ON f.GuardID = g.GuardID
+WHERE f.DDate >= @BDate AND f.DDate <= @EDate
+ORDER BY f.DDate, f.TTime
+GO
+CREATE PROCEDURE [dbo].[InvalidCard_GuardID] (@BDate nvarchar(10), @EDate nvarchar(10))
+AS
+SELECT f.* FROM Information f
+WHERE f.LocationName IS NULL AND (f.GuardID IS NULL OR NOT EXISTS (SELECT * FROM Guard g WHERE g.GuardID = f.GuardID))
+	AND f.DDate >= @BDate AND f.DDate <= @EDate
+ORDER BY f.DDate, f.TTime
+GO
+CREATE PROCEDURE [dbo].[InvalidCard_GuardIDLocation] (@BDate nvarchar(10), @EDate nvarchar(10))
+AS
+SELECT f.* FROM Information f
+WHERE f.GuardID IS NULL AND (f.LocationName IS NULL OR NOT EXISTS (SELECT * FROM Location l WHERE l.Name = f.LocationName))
+	AND f.DDate >= @BDate AND f.DDate <= @EDate
+ORDER BY f.DDate, f.TTime
+GO
+CREATE PROCEDURE [dbo].[Variance_Display] (@GuardID int, @ShiftID int)
+AS
+SELECT * FROM Variance WHERE GuardID = @GuardID AND ShiftID = @ShiftID ORDER BY ID
+GO
+CREATE PROCEDURE [dbo].[Variance_Delete] (@GuardID int, @ShiftID int)
+AS
+DELETE FROM Variance WHERE GuardID = @GuardID AND ShiftID = @ShiftID
+GO
+
 -- The main patrol report and the rule and guard reports (jobs 15, 17)
 
 CREATE PROCEDURE [dbo].[rptmain_Display]
