@@ -316,6 +316,112 @@ GO
 
 -- Shifts, shift details, the guard calendar and the calendar report (jobs 9, 10, 16)
 
+CREATE PROCEDURE [dbo].[Shift_Insert] (@ID int, @Name nvarchar(50))
+AS
+INSERT INTO Shift (ID, Name) VALUES (@ID, @Name)
+GO
+CREATE PROCEDURE [dbo].[Shift_SelectName] (@ID int)
+AS
+SELECT ID, Name FROM Shift WHERE ID = @ID
+GO
+CREATE PROCEDURE [dbo].[Shift_Update] (@Name nvarchar(50), @Old_ID int, @ID int)
+AS
+UPDATE Shift SET ID = @ID, Name = @Name WHERE ID = @Old_ID
+UPDATE Shift_Detail SET ShiftID = @ID WHERE ShiftID = @Old_ID
+GO
+CREATE PROCEDURE [dbo].[Shift_Delete] (@ID int)
+AS
+DELETE FROM Shift_Detail WHERE ShiftID = @ID
+DELETE FROM Shift WHERE ID = @ID
+GO
+CREATE PROCEDURE [dbo].[ShiftDetail_Insert] (@ID int, @LocID int, @BTime char(5), @ETime char(5), @MinInterval int, @MaxInterval int)
+AS
+INSERT INTO Shift_Detail (ShiftID, LocID, BTime, ETime, MinInterval, MaxInterval)
+VALUES (@ID, @LocID, @BTime, @ETime, @MinInterval, @MaxInterval)
+GO
+CREATE PROCEDURE [dbo].[ShiftDetail_Updatemain] (@LocID int, @BTime char(5), @ETime char(5), @MinInterval int, @MaxInterval int, @ID int)
+AS
+UPDATE Shift_Detail SET LocID = @LocID, BTime = @BTime, ETime = @ETime, MinInterval = @MinInterval, MaxInterval = @MaxInterval
+WHERE ID = @ID
+GO
+CREATE PROCEDURE [dbo].[ShiftDetail_Delete] (@ID int)
+AS
+DELETE FROM Shift_Detail WHERE ID = @ID
+GO
+CREATE PROCEDURE [dbo].[ShiftDetail_Display1] (@ID numeric)
+AS
+SELECT dbo.Shift_Detail.*, dbo.Location.Name, dbo.Location.Node, dbo.Location.ID locationID,
+	'(' + NAME + ') : ' + BTime + ' ---> ' + ETime as shiftdetail
+FROM dbo.Shift_Detail LEFT OUTER JOIN dbo.Location ON dbo.Shift_Detail.LocID = dbo.Location.Node
+WHERE dbo.Shift_Detail.ShiftID = @ID AND dbo.Location.Active = 1
+GO
+CREATE PROCEDURE [dbo].[Calender_InsertDate] (@Date nvarchar(10), @GuardID int)
+AS
+INSERT INTO Calender (GuardID, Date) VALUES (@GuardID, @Date)
+GO
+CREATE PROCEDURE [dbo].[Calender_Insert] (@GuardID int, @Date nvarchar(10), @ShiftID int)
+AS
+INSERT INTO Calender (GuardID, Date, ShiftID) VALUES (@GuardID, @Date, @ShiftID)
+GO
+CREATE PROCEDURE [dbo].[Calender_Update1] (@GuardID int, @Date nvarchar(10), @ShiftID int)
+AS
+UPDATE Calender SET ShiftID = @ShiftID WHERE GuardID = @GuardID AND Date = @Date
+GO
+CREATE PROCEDURE [dbo].[Calender_Update] (@ID numeric, @ShiftID numeric, @ShiftIndex numeric)
+AS
+IF @ShiftIndex = 1 UPDATE Calender SET ShiftID = @ShiftID WHERE ID = @ID
+IF @ShiftIndex = 2 UPDATE Calender SET Shift2ID = @ShiftID WHERE ID = @ID
+IF @ShiftIndex = 3 UPDATE Calender SET Shift3ID = @ShiftID WHERE ID = @ID
+GO
+CREATE PROCEDURE [dbo].[Calender_Display] (@Date nvarchar(10), @GuardID int)
+AS
+SELECT * FROM Calender WHERE Date = @Date AND GuardID = @GuardID
+GO
+CREATE PROCEDURE [dbo].[Calender_DisplayDate] (@Date nvarchar(10), @GuardID int)
+AS
+SELECT Calender.ID, Calender.GuardID, Calender.Date, Calender.ShiftID, Calender.Shift2ID, Calender.Shift3ID,
+	sh1.Name name1, sh2.Name name2, sh3.Name name3
+FROM Calender LEFT OUTER JOIN Shift sh1 ON Calender.ShiftID = sh1.ID
+	LEFT OUTER JOIN Shift sh2 ON Calender.Shift2ID = sh2.ID
+	LEFT OUTER JOIN Shift sh3 ON Calender.Shift3ID = sh3.ID
+WHERE Calender.GuardID = @GuardID AND Calender.Date = @Date
+GO
+CREATE PROCEDURE [dbo].[Calender_DisplayMain] (@GuardID int)
+AS
+SELECT Calender.ID, Calender.GuardID, Calender.Date, Calender.ShiftID, Calender.Shift2ID, Calender.Shift3ID,
+	sh1.Name name1, sh2.Name name2, sh3.Name name3
+FROM Calender LEFT OUTER JOIN Shift sh1 ON Calender.ShiftID = sh1.ID
+	LEFT OUTER JOIN Shift sh2 ON Calender.Shift2ID = sh2.ID
+	LEFT OUTER JOIN Shift sh3 ON Calender.Shift3ID = sh3.ID
+WHERE Calender.GuardID = @GuardID
+GO
+CREATE PROCEDURE [dbo].[rptCalender_List] (@GuardID numeric, @DDate nvarchar(10), @ShiftID numeric)
+AS
+SELECT Calender.ShiftID, Information.DDate, Information.CartID, Information.TTime, Information.GuardID,
+	Shift.Name, Shift_Detail.ETime, Shift_Detail.BTime, Shift_Detail.MinInterval, Shift_Detail.MaxInterval,
+	Information.LocationName, Location.Node, 'Shift1' AS shiftNo
+FROM Shift INNER JOIN Shift_Detail ON Shift.ID = Shift_Detail.ShiftID
+	INNER JOIN Calender ON Shift.ID = Calender.ShiftID
+	INNER JOIN Location ON Shift_Detail.LocID = Location.Node
+	RIGHT OUTER JOIN Information ON Calender.GuardID = Information.GuardID AND Calender.Date = Information.DDate
+		AND Location.Name = Information.LocationName
+WHERE Information.DDate = @DDate AND Information.GuardID = @GuardID AND Calender.ShiftID = @ShiftID
+	AND Shift_Detail.BTime <= Information.TTime
+ORDER BY Information.LocationName, Information.DDate, Information.TTime
+GO
+CREATE PROCEDURE [dbo].[rptCalender] (@GuardID int, @Date nvarchar(10), @ShiftID int)
+AS
+SELECT Calender.GuardID, Calender.Date, Shift.ID AS ShiftID, Shift.Name, Shift_Detail.LocID, Shift_Detail.BTime,
+	Shift_Detail.ETime, Shift_Detail.MinInterval, Shift_Detail.MaxInterval, Location.ID AS locationID,
+	Location.Name AS LocationName
+FROM Calender INNER JOIN Shift ON Shift.ID = @ShiftID
+	INNER JOIN Shift_Detail ON Shift_Detail.ShiftID = Shift.ID
+	LEFT OUTER JOIN Location ON Shift_Detail.LocID = Location.Node
+WHERE Calender.GuardID = @GuardID AND Calender.Date = @Date
+	AND (Calender.ShiftID = @ShiftID OR Calender.Shift2ID = @ShiftID OR Calender.Shift3ID = @ShiftID)
+ORDER BY Shift_Detail.BTime
+GO
+
 -- Patrol records, the import of device records, invalid records and variance (jobs 11 to 14)
 
 CREATE PROCEDURE [dbo].[Information_Insert] (@CartID char(8), @DDate char(10), @TTime char(5), @DeviceName nvarchar(50), @Flag int)
