@@ -32,8 +32,16 @@ namespace CommonLayer.Tests
             File.WriteAllText(records, string.Concat(Records.Select(r => r.GetString())));
             device = Process.Start(new ProcessStartInfo("python3", "\"" + DevicePy() + "\" \"" + port + "\" \"" + records + "\"") { UseShellExecute = false });
             for (int i = 0; i < 100 && !File.Exists(port); i++) Thread.Sleep(50);
-            clock.SerialAdd(port);
-            clock._SPortList.Open();
+            try
+            {
+                clock.SerialAdd(port);
+                clock._SPortList.Open();
+            }
+            catch
+            {
+                Dispose(); // xunit disposes no test whose constructor failed
+                throw;
+            }
         }
 
         public void Dispose()
