@@ -680,11 +680,10 @@ CREATE PROCEDURE InvalidCard_GuardIDLocation(BDate nvarchar(10), EDate nvarchar(
     AND f.DDate >= BDate AND f.DDate <= EDate
   ORDER BY f.DDate, f.TTime //
 
--- As SqlText leaves it in force (its second CREATE): location records with no guard.
+-- As SqlText's first CREATE (its second fails as a repeat): records with no device or an unknown one.
 CREATE PROCEDURE InvalidCard_DeviceName(BDate nvarchar(10), EDate nvarchar(10))
-  SELECT f.*, CONCAT(g.Name, ' ', g.Family) AS GuardName
-  FROM Information f LEFT OUTER JOIN Guard g ON f.GuardID = g.GuardID
-  WHERE f.GuardID IS NULL AND f.LocationName IS NOT NULL AND f.DDate >= BDate AND f.DDate <= EDate
+  SELECT f.* FROM Information f
+  WHERE f.DDate >= BDate AND f.DDate <= EDate AND (f.DeviceName IS NULL OR f.DeviceName NOT IN (SELECT Device.Name FROM Device))
   ORDER BY f.DDate, f.TTime //
 
 CREATE PROCEDURE InvalidCard_UpdateGuardID(GuardID int, ID int)
@@ -777,7 +776,7 @@ BEGIN
       LEFT OUTER JOIN Device AS d ON i.DeviceName = d.Name
       LEFT OUTER JOIN Location AS l ON i.LocationName = l.Name
     WHERE ((i.DDate = fromdate AND i.TTime >= btime AND i.TTime <= '23:59')
-           OR (midfromdate = '' AND (i.DDate >= midfromdate AND i.DDate <= midtoDate))
+           OR (midfromdate <> '' AND (i.DDate >= midfromdate AND i.DDate <= midtoDate))
            OR (i.DDate = todate AND i.TTime >= '00:00' AND i.TTime <= etime))
       AND l.Active = 1
       AND i.FlagG = 0 AND i.FlagD = 0 AND i.FlagL = 0 AND i.GuardID IS NOT NULL AND i.LocationName <> '';

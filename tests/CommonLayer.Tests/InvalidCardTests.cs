@@ -36,7 +36,8 @@ namespace CommonLayer.Tests
             Assert.Equal(6, card.Display("1405/03/01", "1405/03/01").Rows.Count);
             Assert.Equal("08:02,08:03,08:04", Data5.Col(card.InvalidGuard("1405/03/01", "1405/03/01").Select(), "TTime"));
             Assert.Equal("08:02,08:04", Data5.Col(card.InvalidLocation("1405/03/01", "1405/03/01").Select(), "TTime"));
-            Assert.Equal("08:05", Data5.Col(card.InvalidDeviceName("1405/03/01", "1405/03/01").Select(), "TTime"));
+            // an unknown device and none, not a known one
+            Assert.Equal("08:01,08:00", Data5.Col(card.InvalidDeviceName("1405/03/01", "1405/03/02").Select(), "TTime"));
         }
 
         [Fact]

@@ -33,9 +33,9 @@ INSERT INTO Information (CartID, DDate, TTime, DeviceName, GuardID, LocationName
         }
 
         // Serial numbers of own rows in the report, sorted.
-        static string Day(int normal = 1, string from = "1405/05/10", string to = "1405/05/10", string b = "00:00", string e = "23:59")
+        static string Day(int normal = 1, string from = "1405/05/10", string to = "1405/05/10", string b = "00:00", string e = "23:59", string mid = "")
         {
-            var t = new rptmain().Display(from, to, "", "", b, e, normal);
+            var t = new rptmain().Display(from, to, mid, mid, b, e, normal);
             return string.Concat(t.Rows.Cast<DataRow>().Where(r => r["CartID"].ToString().StartsWith("6"))
                 .Select(r => r["SerialNumber"].ToString()).OrderBy(s => s));
         }
@@ -58,6 +58,8 @@ INSERT INTO Information (CartID, DDate, TTime, DeviceName, GuardID, LocationName
         public void NightFormSpansTwoDatesByTime()
         {
             Assert.Equal("gh", Day(0, "1405/05/10", "1405/05/11", "22:00", "06:00"));
+            // three dates: all of the middle one, nothing of the from date before its begin time
+            Assert.Equal("ghi", Day(0, "1405/05/10", "1405/05/12", "22:00", "06:00", "1405/05/11"));
         }
 
         [Fact]

@@ -504,7 +504,7 @@ if(@isNormalTime = 0)
 		LEFT OUTER JOIN dbo.Device AS d ON i.DeviceName = d.Name
 		LEFT OUTER JOIN dbo.Location AS l ON i.LocationName = l.Name
 	WHERE ((i.DDate=@fromdate AND i.TTime>=@btime and i.TTime <= '23:59')
-		OR (@midfromdate = '' and (i.DDate>=@midfromdate AND i.DDate<=@midtodate))
+		OR (@midfromdate <> '' and (i.DDate>=@midfromdate AND i.DDate<=@midtodate))
 		OR (i.DDate=@todate AND i.TTime>='00:00' and i.TTime <= @etime))
 		and (l.Active=1)
 		and i.flagg= 0 and i.flagd= 0 and i.flagl= 0 and i.GuardID is not null and i.LocationName <> ''

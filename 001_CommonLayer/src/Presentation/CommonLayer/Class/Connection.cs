@@ -396,7 +396,7 @@ if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[Device_Upd
 										      dbo.Device AS d ON i.DeviceName = d.Name LEFT OUTER JOIN
 										      dbo.Location AS l ON i.LocationName COLLATE SQL_Latin1_General_CP1_CI_AS = l.Name
 					    WHERE                 ((i.DDate=@fromdate AND i.TTime>=@btime and i.TTime <= '23:59') 
-											    OR  (@midfromdate = ''   and (i.DDate>=@midfromdate AND i.DDate<=@midtodate)) 
+											    OR  (@midfromdate <> ''   and (i.DDate>=@midfromdate AND i.DDate<=@midtodate)) 
 											    OR (i.DDate=@todate AND i.TTime>='00:00' and i.TTime <= @etime)) 
 											    and (l.Active=1)
 				    else
@@ -476,7 +476,7 @@ if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[Device_Upd
 
                 AS
                 Select f.* from Information f 
-	                where (f.DDate>=@BDate) and (f.DDate<=@EDate) and ((f.DeviceName is nu\ll) OR (f.DeviceName NOT IN (SELECT name FROM dbo.Device)))
+	                where (f.DDate>=@BDate) and (f.DDate<=@EDate) and ((f.DeviceName is null) OR (f.DeviceName NOT IN (SELECT name FROM dbo.Device)))
 	                order by f.DDate,f.TTime
 
                 GO
@@ -1141,7 +1141,7 @@ if(@isNormalTime = 0)
 							dbo.Device AS d ON i.DeviceName = d.Name LEFT OUTER JOIN
 							dbo.Location AS l ON i.LocationName COLLATE SQL_Latin1_General_CP1_CI_AS = l.Name
 	WHERE                 ((i.DDate=@fromdate AND i.TTime>=@btime and i.TTime <= '23:59') 
-							OR  (@midfromdate = ''   and (i.DDate>=@midfromdate AND i.DDate<=@midtodate)) 
+							OR  (@midfromdate <> ''   and (i.DDate>=@midfromdate AND i.DDate<=@midtodate)) 
 							OR (i.DDate=@todate AND i.TTime>='00:00' and i.TTime <= @etime)) 
 							and (l.Active=1)
                             and i.flagg= 0 and i.flagd= 0 and i.flagl= 0 and i.GuardID is not null and i.LocationName <> ''	
