@@ -23,7 +23,15 @@ namespace CommonLayer.Tests
 
         readonly string folder = Path.Combine(Path.GetTempPath(), "st2000-" + Guid.NewGuid().ToString("N"));
         readonly Process device;
-        readonly ClockCommand clock = new ClockCommand();
+        readonly DerivedClock clock = new DerivedClock();
+
+        /// <summary>ClockCommand with Clock's protected commands at hand, as a class derived from Clock has them.</summary>
+        class DerivedClock : ClockCommand
+        {
+            public string Send(byte[] command) { return ExeCommand(command, 0); }
+            public byte[] Read(string command) { return ReadCommand(command); }
+            public byte[] WithChecksum(byte[] bytes, string digits) { return ConcatToBytes(bytes, digits, true, true); }
+        }
 
         public ClockTests()
         {
@@ -104,6 +112,14 @@ namespace CommonLayer.Tests
 
             clock.SetDateTime();
             Assert.InRange(ReadClock(clock.GetDateTime()), DateTime.Now.AddMinutes(-2), DateTime.Now.AddMinutes(1));
+        }
+
+        [Fact]
+        public void DerivedCommandsKeepTheReply()
+        {
+            Assert.Equal("OK", clock.Send(new byte[] { 23 }));
+            Assert.Equal(Records[0].GetString().Substring(0, 20), System.Text.Encoding.ASCII.GetString(clock.Read("\u0003")));
+            Assert.Equal(new byte[] { 9, 4, 2 }, clock.WithChecksum(new byte[] { 9 }, "42"));
         }
     }
 }

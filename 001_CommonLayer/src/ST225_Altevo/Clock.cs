@@ -55,22 +55,24 @@ namespace ST2000
             Thread.Sleep(100);
 
 
-            _SPortList.Read(buff, 0, 3);
+            int count = _SPortList.Read(buff, 0, 3);
+            while (count < 2)
+                count += _SPortList.Read(buff, count, 3 - count);
 
             return (buff[0].ToString() + buff[1].ToString());
         }
         protected byte[] ReadCommand(string Command)
         {
 
-            byte[] someData = new byte[10];
+            byte[] someData = new byte[20];
             char[] buff = new char[4];
-           
+            _SPortList.Write(Command);
             System.Windows.Forms.Application.DoEvents();
-           
+            int count = 0;
             for (int i = 0; i < 10; i++)
             {
                 Thread.Sleep(1000);
-                _SPortList.Read(someData, 0, 2);
+                count += _SPortList.Read(someData, count, 2);
             }
            
             return (someData);
@@ -169,7 +171,9 @@ namespace ST2000
             System.Windows.Forms.Application.DoEvents();      // از کار ایستادن برنامه جلوگیری می کند
             Thread.Sleep(100);
 
-            _SPortList.Read(buff, 0, 1);
+            int count = _SPortList.Read(buff, 0, 2);
+            while (count < 2)
+                count += _SPortList.Read(buff, count, 2 - count);
             System.Windows.Forms.Application.DoEvents();      // از کار ایستادن برنامه جلوگیری می کند
             return (buff[0].ToString() + buff[1].ToString());
         }
@@ -209,7 +213,7 @@ namespace ST2000
             for (int j = 0; j < B1B.Length; j++)
             {
                 if (Number)
-                    buff[i] = Convert.ToByte(int.Parse(B1B[j].ToString()) - 48);
+                    buff[i] = Convert.ToByte(int.Parse(B1B[j].ToString()));
                 else
                     buff[i] = B1B[j];
                 i++;
