@@ -312,7 +312,7 @@ namespace CommonLayer
             DataTable table = obj.ExecuteTextCommand(command, StType.Procedure, param);
             try
             {
-                return Convert.ToInt16(table.Rows[0].ItemArray.GetValue(0));
+                return Convert.ToInt32(table.Rows[0].ItemArray.GetValue(0));
             }
             catch (Exception exp)
             {

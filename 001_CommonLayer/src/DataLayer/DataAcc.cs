@@ -23,7 +23,8 @@ namespace DataLayer
         {
             Connection values = new Connection();
             DbConnection connection = Factory.CreateConnection();
-            connection.ConnectionString = "Data Source=" + values.ServerName + ";Initial Catalog=" + values.DBName + ";Persist Security Info=True;User ID=" + values.Uname + ";password=" + values.Password + "";
+            connection.ConnectionString = new DbConnectionStringBuilder { { "Data Source", values.ServerName }, { "Initial Catalog", values.DBName },
+                { "Persist Security Info", "True" }, { "User ID", values.Uname }, { "password", values.Password } }.ConnectionString;
             connection.Open();
             return connection;
         }

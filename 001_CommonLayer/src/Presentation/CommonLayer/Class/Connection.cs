@@ -23,8 +23,7 @@ namespace CommonLayer
           {
             get
             {
-                _srv = objdataConnection.ServerName;
-                return _srv;
+                return _srv ?? objdataConnection.ServerName;
             }
             set { _srv = value; }
         }
@@ -33,8 +32,7 @@ namespace CommonLayer
           {
               get
               {
-                   _db = objdataConnection.DBName;
-                  return _db;
+                  return _db ?? objdataConnection.DBName;
               }
               set { _db = value; }
         }
@@ -43,8 +41,7 @@ namespace CommonLayer
         {
             get
             {
-                 _uid = objdataConnection.Uname;
-                return _uid;
+                return _uid ?? objdataConnection.Uname;
             }
             set { _uid = value; }
         }
@@ -53,9 +50,7 @@ namespace CommonLayer
         {
             get
             {
-                 _pwd = objdataConnection.Password;
-              
-                return _pwd;
+                return _pwd ?? objdataConnection.Password;
             }
             set { _pwd = value; }
         }
@@ -72,7 +67,8 @@ namespace CommonLayer
         public void SqlText()
         {
             DataLayer.Connection getvalues = new DataLayer.Connection ();
-            Sqlcnn.ConnectionString = "Data Source=" + getvalues.ServerName + ";Initial Catalog=" + getvalues.DBName + ";Persist Security Info=True;User ID=" + getvalues.Uname + ";password=" + getvalues.Password + "";
+            Sqlcnn.ConnectionString = new System.Data.Common.DbConnectionStringBuilder { { "Data Source", getvalues.ServerName }, { "Initial Catalog", getvalues.DBName },
+                { "Persist Security Info", "True" }, { "User ID", getvalues.Uname }, { "password", getvalues.Password } }.ConnectionString;
            
             
              string query="";
@@ -738,7 +734,6 @@ if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[Device_Upd
 
                 GO
                 IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[dbo].[DumpTemp]') AND type in (N'U'))
-                GO
                 CREATE TABLE [dbo].[DumpTemp] (
 	                    [ID]               int NOT NULL IDENTITY(1, 1),
 	                    [CartID]           char(8) NULL,
@@ -1159,7 +1154,7 @@ else
 							and (l.Active=1)
                             and i.flagg= 0 and i.flagd= 0 and i.flagl= 0 and i.GuardID is not null and i.LocationName <> ''	
 GO 
-                if exists (select * from dbo.sysobjects where id = object_id(N'[dbo Calendar_ShiftIDUpdate]') and OBJECTPROPERTY(id, N'IsProcedure') = 1)
+                if exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[Calendar_ShiftIDUpdate]') and OBJECTPROPERTY(id, N'IsProcedure') = 1)
                 drop procedure [dbo].[Calendar_ShiftIDUpdate]
 
 GO
