@@ -31,7 +31,7 @@ namespace CommonLayer.Tests
             new TSql160Parser(true).Parse(new StringReader(database), out errors);
             Assert.Empty(errors.Select(e => e.Line + ": " + e.Message));
 
-            HashSet<string> created = new HashSet<string>(Created(database).Concat(Created(Read("001_CommonLayer/src/Presentation/CommonLayer/Class/Connection.cs"))), StringComparer.OrdinalIgnoreCase);
+            HashSet<string> created = new HashSet<string>(Created(database).Concat(Created(Read("001_CommonLayer/src/CommonLayer/Connection.cs"))), StringComparer.OrdinalIgnoreCase);
             Assert.Empty(Created(Read("stubs/sqlserver/schema.sql")).Except(created, StringComparer.OrdinalIgnoreCase));
         }
     }
