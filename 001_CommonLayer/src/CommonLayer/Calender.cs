@@ -337,8 +337,7 @@ namespace CommonLayer
            sqlParam[2].ParameterName = "@date";
            sqlParam[2].Value = date;
 
-           DataTable result=DA.Execute("Calender_DisplayShiftGuard", StType.sps, sqlParam);
-           return result;
+           return (DA.Execute("Calender_DisplayShiftGuard", StType.sps, sqlParam));
        }
     }
 }

@@ -71,8 +71,7 @@ namespace CommonLayer
                 { "Persist Security Info", "True" }, { "User ID", getvalues.Uname }, { "password", getvalues.Password } }.ConnectionString;
            
             
-             string query="";
-             query=
+             string query=
 @"
  declare @sqlVers numeric(4,2)
     select @sqlVers = left(cast(serverproperty('productversion') as varchar), 4)

@@ -115,7 +115,6 @@ namespace CommonLayer
         {
             DataAcc obj = new DataAcc();
 
-            SqlParameter param = new SqlParameter();
             ParameterValue value = new ParameterValue(id.Count);
 
             value.AddParamWithValues("@ID", id);
@@ -314,7 +313,7 @@ namespace CommonLayer
             {
                 return Convert.ToInt32(table.Rows[0].ItemArray.GetValue(0));
             }
-            catch (Exception exp)
+            catch (Exception)
             {
                 return 0;
             }

@@ -38,9 +38,7 @@ namespace CommonLayer
             param[0] = new SqlParameter();
             param[0].ParameterName = "@ParentID";
             param[0].Value = parent;
-            string newId = "";
-            newId = dataAcc.Execute("SectionGetNextId", StType.Spro, param).Rows[0][0].ToString();
-            return newId;
+            return dataAcc.Execute("SectionGetNextId", StType.Spro, param).Rows[0][0].ToString();
         }
 
         public void Delete(string node)

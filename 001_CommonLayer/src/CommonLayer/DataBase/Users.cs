@@ -26,7 +26,7 @@ namespace CommonLayer
                 if (dt != null)
                 {
                     var userInfoArr = new string[dt.Rows.Count, 4];
-                    var userinfo = new object[dt.Columns.Count];
+                    object[] userinfo;
                     for (var i = 0; i != dt.Rows.Count; i++)
                     {
                         userinfo = dt.Rows[i].ItemArray;
@@ -101,8 +101,7 @@ namespace CommonLayer
             pv.AddParamWithValues("@UserId", userIdList);
             pv.AddParamWithValues("@Password", userPassList);
 
-            DataAcc objectAcc;
-            objectAcc = new DataAcc();
+            DataAcc objectAcc = new DataAcc();
 
             objectAcc.Execute("Users_Update_Pwd1", pv);
         }

@@ -65,7 +65,6 @@ namespace ST2000
         {
 
             byte[] someData = new byte[20];
-            char[] buff = new char[4];
             _SPortList.Write(Command);
             System.Windows.Forms.Application.DoEvents();
             int count = 0;
@@ -80,7 +79,6 @@ namespace ST2000
 
         public string ExecuteRec()
         {
-            byte[] someData = new byte[3];
             string date1 = "";
             Thread.Sleep(100);
            
@@ -134,20 +132,15 @@ namespace ST2000
 
             byte[] someData = new byte[3];
 
-            byte[] someDataR = new byte[25];
-            string Data ="";
             someData[0] = 0;
             someData[1] = 0;
-            someDataR[0] = 0;
-            someDataR[1] = 0;
 
 
             someData[0] = command;
 
             _SPortList.Write(someData, 0, 1);
             Thread.Sleep(100);           
-              Data= _SPortList.ReadExisting();
-            return (Data);
+            return (_SPortList.ReadExisting());
 
 
         }
@@ -155,8 +148,7 @@ namespace ST2000
         public void ExecuteCommandf(string str, int Index)
         {
             
-            string someData = str;
-            _SPortList.Write(someData);
+            _SPortList.Write(str);
             Thread.Sleep(100);
         }
 
@@ -185,7 +177,7 @@ namespace ST2000
             int i = 0;
             for (int j = 0; j < BuF.Length; j++)
             {
-                buff[i] = Convert.ToByte(BuF[j]);
+                buff[i] = BuF[j];
                 i++;
             }
             for (int j = 0; j < B1B.Length; j++)
@@ -207,7 +199,7 @@ namespace ST2000
             int i = 0;
             for (int j = 0; j < BuF.Length; j++)
             {
-                buff[i] = Convert.ToByte(BuF[j]);
+                buff[i] = BuF[j];
                 i++;
             }
             for (int j = 0; j < B1B.Length; j++)
