@@ -38,10 +38,9 @@ namespace CommonLayer
             GetRecordDateTime(out day, out month, out year);
 
             string dateTimeString = time + month + day + " " + year;
-            string space = Convert.ToChar(1).ToString();
-            string result = space + space + space + DeviceAddress + CardId + "X" + dateTimeString
+            string startOfHeading = Convert.ToChar(1).ToString();
+            return startOfHeading + startOfHeading + startOfHeading + DeviceAddress + CardId + "X" + dateTimeString
                              + Sequnce.ToString() + DeviceName + "," + Sequnce.ToString() + System.Environment.NewLine;
-            return result;
         }
 
         public override string ToString()
@@ -52,10 +51,9 @@ namespace CommonLayer
             GetRecordDateTime(out day, out month, out year);
 
             string dateTimeString = time + month + day + " " + year;
-            string space = Convert.ToChar(1).ToString();
-            string result = space + space + space + DeviceAddress + CardId + "X" + dateTimeString
+            string startOfHeading = Convert.ToChar(1).ToString();
+            return startOfHeading + startOfHeading + startOfHeading + DeviceAddress + CardId + "X" + dateTimeString
                              + Sequnce.ToString() + DeviceName + "," + Sequnce.ToString() + System.Environment.NewLine;
-            return result;
         }
 
         public static GuardRecord Parse(string rawData)
@@ -76,7 +74,7 @@ namespace CommonLayer
                 guardRecord = Parse(rawData);
                 return true;
             }
-            catch (Exception exp)
+            catch (Exception)
             {
                 return false;
             }
