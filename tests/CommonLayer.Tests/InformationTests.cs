@@ -5,7 +5,7 @@ using Xunit;
 
 namespace CommonLayer.Tests
 {
-    /// <summary>Issue 5's rows: guards 501-503, cards 500000x (rules), location tags 50001xx, device D5-1.</summary>
+    /// <summary>These tests' rows: guards 501-503, cards 500000x (rules), location tags 50001xx, device D5-1.</summary>
     static class Data5
     {
         public static void Seed(string from, string to)
